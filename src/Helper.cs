@@ -76,7 +76,7 @@ namespace BriteMex
 		{
 			// The path is relative to the current working directory, which need not be the program
 			// folder. AppendText creates the file if absent.
-			string path = Directory.GetCurrentDirectory() + @"\log.txt";
+			string path = Directory.GetCurrentDirectory() + @"\Log.log";
 			using (StreamWriter sw = File.AppendText(path))
 			{
 				// Time and date text follows the current culture.
@@ -117,7 +117,7 @@ namespace BriteMex
 			{
 				try
 				{
-					foreach (var process in FileUtil.WhoIsLocking(path))
+					foreach (var process in ProcessUtil.WhoIsLocking(path))
 					{
 						// Keeps each process ID once. If comparing IDs throws, the process is left
 						// out rather than risk a duplicate.
@@ -126,7 +126,7 @@ namespace BriteMex
 						{
 							try
 							{
-								if (locker.ProcessID == process.Id)
+								if (locker.GetProcessId() == process.Id)
 								{
 									isNewProcess = false;
 								}

@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using Shredder.Core.Extensions;
 using System;
 using System.IO;
 using System.Windows;

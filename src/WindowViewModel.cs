@@ -63,7 +63,7 @@ namespace BriteMex
                 #region
 
                 var dlg = new WPFFolderBrowserDialog();
-                dlg.Title = (string) Application.Current.FindResource("MahApps.Metro.DefaultBrushs");
+                dlg.Title = Languages.langChooseFolder;
                 var dialogResult = dlg.ShowDialog();
                 if (dialogResult == true)
                 {
@@ -128,7 +128,7 @@ namespace BriteMex
                 var item = (FileInfo) para;
                 if (item != null)
                 {
-                    Helper.ViewPropertyWindowFor(item.Path);
+                    ProcessUtil.InvokeShellVerb(item.Path);
                 }
 
                 #endregion
