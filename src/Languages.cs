@@ -10,6 +10,9 @@ namespace BriteMex
     {
         public static string langChooseFolder;
 
+        // The dictionary that the last ApplyLanguage call merged.
+        private static ResourceDictionary appliedDictionary;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         static Languages()
         {
@@ -43,11 +46,11 @@ namespace BriteMex
                     break;
             }
 
-            // Remove matches by reference, and this dictionary was just created, so it finds
-            // nothing. Each call therefore adds one more merged dictionary, and key lookups use
-            // the last one added.
-            Application.Current.Resources.MergedDictionaries.Remove(conntectionDictionary);
+            // The previous call's dictionary is replaced, so only one stays merged on top of the
+            // one App.xaml merges, and key lookups use it.
+            Application.Current.Resources.MergedDictionaries.Remove(appliedDictionary);
             Application.Current.Resources.MergedDictionaries.Add(conntectionDictionary);
+            appliedDictionary = conntectionDictionary;
         }
     }
 }

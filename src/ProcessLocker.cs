@@ -54,7 +54,7 @@ namespace BriteMex
             try
             {
                 // A process ID matches at most one running process, so only the first row is read.
-                string query = "SELECT MainModuleFileName FROM Win32_Process WHERE ProcessID = " + id;
+                string query = "SELECT ExecutablePath FROM Win32_Process WHERE ProcessID = " + id;
                 using (var searcher = new ManagementObjectSearcher(query))
                 {
                     using (ManagementObjectCollection results = searcher.Get())

@@ -244,8 +244,8 @@ namespace BriteMex
                 // The working directory is set to the same folder as the target. Runs started from
                 // the Send To entry then build their settings and log paths next to the
                 // executable.
-                iwshShortcut.TargetPath = Directory.GetCurrentDirectory() + "\\Shredder.exe";
-                iwshShortcut.WorkingDirectory = Directory.GetCurrentDirectory();
+                iwshShortcut.TargetPath = AppDomain.CurrentDomain.BaseDirectory + "Shredder.exe";
+                iwshShortcut.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 iwshShortcut.Save();
             }
             else

@@ -429,8 +429,11 @@ namespace BriteMex
                 {
                     var item = args[i];
 
-                    // Throws for a path that does not exist. That stops the remaining arguments,
-                    // while the items added before it stay in the list.
+                    // A path that does not exist is passed over, and the remaining arguments are
+                    // still added.
+                    if (!File.Exists(item) && !Directory.Exists(item))
+                        continue;
+
                     var attr = File.GetAttributes(item);
 
                     //this will be detect whether its a file or folder;
@@ -534,10 +537,9 @@ namespace BriteMex
 
             foreach (var item in ListFileAndFolderToDelete)
             {
-                // File.GetAttributes throws if an item was removed from disk after it was added.
-                // That exception is not caught here, so it ends the run before anything is
-                // deleted.
-                if (File.GetAttributes(item.Path).HasFlag(FileAttributes.Directory))
+                // An item removed from disk after it was added counts as a file, and the file
+                // pass below passes it over.
+                if (Directory.Exists(item.Path))
                 {
                     deletedFolder.Add(item.Path);
                     var temp = Helper.GetDirectoryFiles(item.Path, "*", System.IO.SearchOption.AllDirectories).ToList();
@@ -736,6 +738,7 @@ namespace BriteMex
             {
                 ButtonText = (string) Application.Current.FindResource("Start");
                 ButtonStartEnable = true;
+                CmbDeletemethodEnable = true;
                 EnableWhenDeleting = true;
 
                 Application.Current.Dispatcher.Invoke(() =>
@@ -764,7 +767,6 @@ namespace BriteMex
                                 ListFileAndFolderToDelete.Clear();
                             }
 
-                            CmbDeletemethodEnable = true;
                             // Shutdown is requested only after a fully successful run, never after
                             // errors or a cancel.
                             if (SettingsData.autoShutdownWhenDone)
@@ -791,7 +793,9 @@ namespace BriteMex
 
         private async Task ShowMessageDialogAsync(string header, string message)
         {
-            await _instance.ShowMessageAsync(this, header, message);
+            // ProcessFile calls this from a pool thread, and dialogs must be shown on the UI
+            // thread.
+            await Application.Current.Dispatcher.Invoke(() => _instance.ShowMessageAsync(this, header, message));
         }
 
         private async Task<string> GetVersionWithWebClient(string link)
