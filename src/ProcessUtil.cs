@@ -171,6 +171,14 @@ namespace BriteMex
         }
 
         /// <summary>
+        /// RM_APP_TYPE, the kind of application that holds the file. It is int-sized and not read
+        /// here.
+        /// </summary>
+        enum RmAppType
+        {
+        }
+
+        /// <summary>
         /// The fixed 256- and 64-character buffers must match the native sizes, or every array
         /// element after the first would be read at the wrong offset.
         /// </summary>
@@ -183,7 +191,7 @@ namespace BriteMex
             readonly string strAppName;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
             readonly string strServiceShortName;
-            readonly dg1OjJatgqsBLpPd26 ApplicationType;
+            readonly RmAppType ApplicationType;
             readonly uint AppStatus;
             readonly uint TSSessionId;
             [MarshalAs(UnmanagedType.Bool)]

@@ -28,10 +28,3 @@ namespace xf6jHBc8ue09dtA5v9
         }
     }
 }
-
-/// <summary>
-/// The hidden name of an int-sized enum, the type of RmProcessInfo.ApplicationType.
-/// </summary>
-public enum dg1OjJatgqsBLpPd26
-{
-}
