@@ -31,12 +31,11 @@ namespace BriteMex
             get => this._selectedComboboxMethodDefault;
             set
             {
-                // The value is always stored, but PropertyChanged is raised only when it actually
-                // differs. The other setters follow the same rule.
-                int num = this._selectedComboboxMethodDefault != value ? 1 : 0;
-                this._selectedComboboxMethodDefault = value;
-                if (num == 0)
+                // PropertyChanged is raised only when the value actually differs. The other setters
+                // follow the same rule.
+                if (this._selectedComboboxMethodDefault == value)
                     return;
+                this._selectedComboboxMethodDefault = value;
                 this.OnPropertyChanged(nameof(SelectedComboboxMethodDefault));
             }
         }
@@ -46,10 +45,9 @@ namespace BriteMex
             get => this._EnglishLanguage;
             set
             {
-                int num = this._EnglishLanguage != value ? 1 : 0;
-                this._EnglishLanguage = value;
-                if (num == 0)
+                if (this._EnglishLanguage == value)
                     return;
+                this._EnglishLanguage = value;
                 this.OnPropertyChanged(nameof(EnglishLanguage));
             }
         }
@@ -59,10 +57,9 @@ namespace BriteMex
             get => this._VietnameseLanguage;
             set
             {
-                int num = this._VietnameseLanguage != value ? 1 : 0;
-                this._VietnameseLanguage = value;
-                if (num == 0)
+                if (this._VietnameseLanguage == value)
                     return;
+                this._VietnameseLanguage = value;
                 this.OnPropertyChanged(nameof(VietnameseLanguage));
             }
         }
@@ -72,10 +69,9 @@ namespace BriteMex
             get => this._UnlockFile;
             set
             {
-                int num = this._UnlockFile != value ? 1 : 0;
-                this._UnlockFile = value;
-                if (num == 0)
+                if (this._UnlockFile == value)
                     return;
+                this._UnlockFile = value;
                 this.OnPropertyChanged(nameof(UnlockFile));
             }
         }
@@ -85,10 +81,9 @@ namespace BriteMex
             get => this._AutoShutdown;
             set
             {
-                int num = this._AutoShutdown != value ? 1 : 0;
-                this._AutoShutdown = value;
-                if (num == 0)
+                if (this._AutoShutdown == value)
                     return;
+                this._AutoShutdown = value;
                 this.OnPropertyChanged(nameof(AutoShutdown));
             }
         }
@@ -98,10 +93,9 @@ namespace BriteMex
             get => this._AutoSaveReport;
             set
             {
-                int num = this._AutoSaveReport != value ? 1 : 0;
-                this._AutoSaveReport = value;
-                if (num == 0)
+                if (this._AutoSaveReport == value)
                     return;
+                this._AutoSaveReport = value;
                 this.OnPropertyChanged(nameof(AutoSaveReport));
             }
         }
@@ -111,10 +105,9 @@ namespace BriteMex
             get => this._AutoCheckUpdate;
             set
             {
-                int num = this._AutoCheckUpdate != value ? 1 : 0;
-                this._AutoCheckUpdate = value;
-                if (num == 0)
+                if (this._AutoCheckUpdate == value)
                     return;
+                this._AutoCheckUpdate = value;
                 this.OnPropertyChanged(nameof(AutoCheckUpdate));
             }
         }
@@ -124,10 +117,9 @@ namespace BriteMex
             get => this._AddSendto;
             set
             {
-                int num = this._AddSendto != value ? 1 : 0;
-                this._AddSendto = value;
-                if (num == 0)
+                if (this._AddSendto == value)
                     return;
+                this._AddSendto = value;
                 this.OnPropertyChanged(nameof(AddSendto));
             }
         }
@@ -149,7 +141,7 @@ namespace BriteMex
             get => this._SaveCommand;
             set
             {
-                if (Equals((object)this._SaveCommand, (object)value))
+                if (Equals(this._SaveCommand, value))
                     return;
                 this._SaveCommand = value;
                 this.OnPropertyChanged(nameof(SaveCommand));
@@ -161,7 +153,7 @@ namespace BriteMex
             get => this._ViewLogCommand;
             set
             {
-                if (Equals((object)this._ViewLogCommand, (object)value))
+                if (Equals(this._ViewLogCommand, value))
                     return;
                 this._ViewLogCommand = value;
                 this.OnPropertyChanged(nameof(ViewLogCommand));
@@ -185,8 +177,8 @@ namespace BriteMex
             this._AddSendto = SettingsData.addToSendto;
             this._LogPath = Directory.GetCurrentDirectory() + "\\Log.log";
             this.window = window;
-            this.SaveCommand = new RelayCommand(new Action(this.Save));
-            this.ViewLogCommand = new RelayCommand(new Action(this.ViewLog));
+            this.SaveCommand = new RelayCommand(this.Save);
+            this.ViewLogCommand = new RelayCommand(this.ViewLog);
             // The comparison ignores case. An unrecognised language leaves both flags false.
             if (SettingsData.defaultLanguage.ToLower() == "vietnamese")
                 this.VietnameseLanguage = true;
@@ -208,16 +200,14 @@ namespace BriteMex
                 SettingsData.defaultLanguage = "english";
             else if (this.VietnameseLanguage)
                 SettingsData.defaultLanguage = "vietnamese";
-            JObject content = new JObject(new object[]
-            {
-        (object) new JProperty("defaultMethod", (object) SettingsData.defaultMethod),
-        (object) new JProperty("defaultLanguage", (object) SettingsData.defaultLanguage),
-        (object) new JProperty("unlockFile", (object) SettingsData.unlockFile),
-        (object) new JProperty("autoSaveReport", (object) SettingsData.autoSaveReport),
-        (object) new JProperty("autoShutdownWhenDone", (object) SettingsData.autoShutdownWhenDone),
-        (object) new JProperty("autoCheckUpdate", (object) SettingsData.autoCheckUpdate),
-        (object) new JProperty("addToSendto", (object) SettingsData.addToSendto)
-            });
+            JObject content = new JObject(
+                new JProperty("defaultMethod", SettingsData.defaultMethod),
+                new JProperty("defaultLanguage", SettingsData.defaultLanguage),
+                new JProperty("unlockFile", SettingsData.unlockFile),
+                new JProperty("autoSaveReport", SettingsData.autoSaveReport),
+                new JProperty("autoShutdownWhenDone", SettingsData.autoShutdownWhenDone),
+                new JProperty("autoCheckUpdate", SettingsData.autoCheckUpdate),
+                new JProperty("addToSendto", SettingsData.addToSendto));
             // This overwrites the whole file on every save. If the write throws, the shortcut, the
             // language and the window are left untouched, because those steps come after it.
             File.WriteAllText(this.settingpath, content.ToString());
