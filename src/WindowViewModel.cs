@@ -21,12 +21,12 @@ namespace BriteMex
     public class WindowViewModel : BaseViewModel
     {
         private readonly Window _window;
-        private readonly IDialogCoordinator _instance;
-        private bool allowFileOnLockUnlockTf = true;
+        private readonly IDialogCoordinator _dialogCoordinator;
+        private bool isFileUnlocked = true;
         private string[] _args;
         private bool autoSaveOption;
 
-        public WindowViewModel(IDialogCoordinator instance, Window window)
+        public WindowViewModel(IDialogCoordinator dialogCoordinator, Window window)
         {
             // Settings are copied once here. After that they are refreshed only when the settings
             // window closes.
@@ -39,7 +39,7 @@ namespace BriteMex
             EnableWhenDeleting = true;
             _args = App.args;
 
-            _instance = instance;
+            _dialogCoordinator = dialogCoordinator;
             _window = window;
             ListFileAndFolderToDelete = new ObservableCollection<FileInfo>();
             OpenFileCommand = new RelayCommand(async () =>
@@ -50,8 +50,7 @@ namespace BriteMex
                 dlg.Filter = "All (*.*)|*.*";
                 dlg.Multiselect = true;
 
-                var dialogResult = dlg.ShowDialog();
-                if (dialogResult == true)
+                if (dlg.ShowDialog() == true)
                 {
                     await ProcessArgument(dlg.FileNames);
                 }
@@ -64,12 +63,9 @@ namespace BriteMex
 
                 var dlg = new WPFFolderBrowserDialog();
                 dlg.Title = Languages.langChooseFolder;
-                var dialogResult = dlg.ShowDialog();
-                if (dialogResult == true)
+                if (dlg.ShowDialog() == true)
                 {
-                    var foldername = dlg.FileName;
-                    var folderpath = new[] {foldername};
-                    await ProcessArgument(folderpath);
+                    await ProcessArgument(new[] {dlg.FileName});
                 }
 
                 #endregion
@@ -118,7 +114,7 @@ namespace BriteMex
 
                 if (SettingsData.autoCheckUpdate)
                 {
-                    await GetVersionUpdateFromGitHub(true);
+                    await GetVersionUpdate(true);
                 }
             });
             ViewPropertyCommand = new RelayParameterizedCommand(para =>
@@ -155,7 +151,7 @@ namespace BriteMex
             {
                 #region
 
-                await GetVersionUpdateFromGitHub(false);
+                await GetVersionUpdate(false);
 
                 #endregion
             });
@@ -165,7 +161,7 @@ namespace BriteMex
 
         #region Atribute
 
-        private ObservableCollection<FileInfo> _itemsPlaylist;
+        private ObservableCollection<FileInfo> _listFileAndFolderToDelete;
         private int _selectedIndexCombobox;
         private int progressBarValue;
         private int progressBarMaximum;
@@ -188,13 +184,13 @@ namespace BriteMex
 
         public ObservableCollection<FileInfo> ListFileAndFolderToDelete
         {
-            get { return _itemsPlaylist; }
+            get { return _listFileAndFolderToDelete; }
             set
             {
                 // Each setter returns early on an equal value, so PropertyChanged fires only on a
                 // real change.
-                if (Equals(_itemsPlaylist, value)) return;
-                _itemsPlaylist = value;
+                if (Equals(_listFileAndFolderToDelete, value)) return;
+                _listFileAndFolderToDelete = value;
                 OnPropertyChanged(nameof(ListFileAndFolderToDelete));
             }
         }
@@ -420,7 +416,7 @@ namespace BriteMex
         /// </summary>
         private async Task ProcessArgument(string[] args)
         {
-            // using Task.Factory.StartNew because this will make it searchs other process like a thread to run this method
+            // Task.Factory.StartNew runs the loop on a pool thread.
             await Task.Factory.StartNew(() =>
             {
                 #region
@@ -488,11 +484,12 @@ namespace BriteMex
             }
             else
             {
-                // Indexes 0 and 11 skip the confirmation. Every other index goes through
+                // MoveToRecycle and Unlock skip the confirmation. Every other method goes through
                 // DeleteFile and removes data, so the user must confirm first.
-                if (SelectedIndexCombobox != 0 && SelectedIndexCombobox != 11)
+                if (SelectedIndexCombobox != (int) DeleteMethod.MoveToRecycle &&
+                    SelectedIndexCombobox != (int) DeleteMethod.Unlock)
                 {
-                    var result = await _instance.ShowMessageAsync(this,
+                    var result = await _dialogCoordinator.ShowMessageAsync(this,
                         (string) Application.Current.FindResource("MessageWarning"),
                         (string) Application.Current.FindResource("InformationDelete"),
                         MessageDialogStyle.AffirmativeAndNegative);
@@ -506,7 +503,7 @@ namespace BriteMex
                 // ProcessFile runs on a pool thread, so ListFileAndFolderToDelete is only changed
                 // there through Dispatcher.Invoke. Scalar properties are set straight from the
                 // loop and reach their bindings through PropertyChanged.
-                await Task.Run((Func<Task>) ProcessFile);
+                await Task.Run(ProcessFile);
             }
 
             #endregion
@@ -542,8 +539,7 @@ namespace BriteMex
                 if (Directory.Exists(item.Path))
                 {
                     deletedFolder.Add(item.Path);
-                    var temp = Helper.GetDirectoryFiles(item.Path, "*", System.IO.SearchOption.AllDirectories).ToList();
-                    listFilesToDelete.AddRange(temp);
+                    listFilesToDelete.AddRange(Helper.GetDirectoryFiles(item.Path, "*", System.IO.SearchOption.AllDirectories));
                 }
                 else
                     listFilesToDelete.Add(item.Path);
@@ -582,15 +578,14 @@ namespace BriteMex
                             {
                                 StatuString = (string) Application.Current.FindResource("KillingProcess") +
                                               string.Format(" ( {0} ) ", Path.GetFileName(item));
-                                // allowFileOnLockUnlockTf is a field, not a local, so its value
-                                // carries over to later files and later runs until Unlock sets it
-                                // again.
-                                allowFileOnLockUnlockTf = await Helper.Unlock(this, item, processLockers);
+                                // isFileUnlocked is a field, not a local, so its value carries
+                                // over to later files and later runs until Unlock sets it again.
+                                isFileUnlocked = await Helper.Unlock(this, item, processLockers);
                             }
 
                             // A file that could not be unlocked is skipped. It does not advance
                             // the progress bar and is not added to the report.
-                            if (allowFileOnLockUnlockTf == false)
+                            if (isFileUnlocked == false)
                             {
                                 continue;
                             }
@@ -602,9 +597,8 @@ namespace BriteMex
                             // one silently changes which method runs.
                             DeleteFile(item, (DeleteMethod) SelectedIndexCombobox);
 
-                            //plus for progreebar
-                            var plus = ProgressBarValue;
-                            ProgressBarValue = plus + 1;
+                            // advance the progress bar
+                            ProgressBarValue++;
 
                             //this will allow us to save log message
                             if (SettingsData.autoSaveReport)
@@ -626,10 +620,10 @@ namespace BriteMex
 
                         try
                         {
-                            // With index 11 and unlocking off, there is nothing to do. The
+                            // With the Unlock method and unlocking off, there is nothing to do. The
                             // controls are restored and the method returns before the folder pass
                             // and before any report is written.
-                            if (SelectedIndexCombobox == 11)
+                            if (SelectedIndexCombobox == (int) DeleteMethod.Unlock)
                             {
                                 await ShowMessageDialogAsync(
                                     (string) Application.Current.FindResource("MessageError"),
@@ -648,9 +642,8 @@ namespace BriteMex
                                               string.Format(" ( {0} ) ", Path.GetFileName(item));
                                 DeleteFile(item, (DeleteMethod) SelectedIndexCombobox);
 
-                                //plus for progreebar
-                                var plus = ProgressBarValue;
-                                ProgressBarValue = plus + 1;
+                                // advance the progress bar
+                                ProgressBarValue++;
 
                                 //this will allow us to save log message
                                 if (SettingsData.autoSaveReport)
@@ -681,18 +674,18 @@ namespace BriteMex
 
                 try
                 {
-                    // Index 11 never removes folders. Leaving the loop here keeps every chosen
+                    // Unlock never removes folders. Leaving the loop here keeps every chosen
                     // folder in place.
-                    if (SelectedIndexCombobox == 11)
+                    if (SelectedIndexCombobox == (int) DeleteMethod.Unlock)
                     {
                         break;
                     }
                     else
                     {
-                        // Index 0 sends the whole folder to the recycle bin. Every other method
+                        // MoveToRecycle sends the whole folder to the recycle bin. Every other method
                         // removes the folder recursively with Directory.Delete, since the file
                         // pass above has already handled its files.
-                        if (SelectedIndexCombobox == 0)
+                        if (SelectedIndexCombobox == (int) DeleteMethod.MoveToRecycle)
                         {
                             DeleteFile(item, DeleteMethod.MoveToRecycle);
                         }
@@ -755,9 +748,9 @@ namespace BriteMex
                         {
                             #region
 
-                            // The list is kept only when index 11 and unlocking are both on. In
+                            // The list is kept only with the Unlock method and unlocking both on. In
                             // every other successful case it is emptied.
-                            if (SelectedIndexCombobox == 11 && IsAllowCheckUnlock)
+                            if (SelectedIndexCombobox == (int) DeleteMethod.Unlock && IsAllowCheckUnlock)
                             {
                                 StatuString = (string) Application.Current.FindResource("TmpMessage9");
                             }
@@ -795,29 +788,25 @@ namespace BriteMex
         {
             // ProcessFile calls this from a pool thread, and dialogs must be shown on the UI
             // thread.
-            await Application.Current.Dispatcher.Invoke(() => _instance.ShowMessageAsync(this, header, message));
+            await Application.Current.Dispatcher.Invoke(() => _dialogCoordinator.ShowMessageAsync(this, header, message));
         }
 
-        private async Task<string> GetVersionWithWebClient(string link)
+        private async Task<string> GetVersionWithHttpClient(string link)
         {
-            var response = "";
             // A new HttpClient is created and disposed on every check.
             using (var client = new HttpClient())
             {
-                response = await client.GetStringAsync(new Uri(link));
+                return await client.GetStringAsync(new Uri(link));
             }
-
-            return response;
         }
 
-        private async Task GetVersionUpdateFromGitHub(bool load)
+        private async Task GetVersionUpdate(bool load)
         {
             #region
 
             try
             {
-                var result = await GetVersionWithWebClient(SettingsData.linkUpdate);
-                string currentVersion = result;
+                var currentVersion = await GetVersionWithHttpClient(SettingsData.linkUpdate);
 
                 // The downloaded text must be a plain integer. int.Parse accepts surrounding white
                 // space, so "12\n" parses to 12, which is greater than 11 and brings up the
@@ -825,7 +814,7 @@ namespace BriteMex
                 // catch below.
                 if (int.Parse(currentVersion) > 11)
                 {
-                    var r = await _instance.ShowMessageAsync(this,
+                    var r = await _dialogCoordinator.ShowMessageAsync(this,
                         (string) Application.Current.FindResource("MessageError"),
                         (string) Application.Current.FindResource("TmpMessage16"),
                         MessageDialogStyle.AffirmativeAndNegative);
@@ -833,7 +822,7 @@ namespace BriteMex
                 }
                 else if (load == false)
                 {
-                    await _instance.ShowMessageAsync(this,
+                    await _dialogCoordinator.ShowMessageAsync(this,
                         (string) Application.Current.FindResource("MessageError"),
                         (string) Application.Current.FindResource("TmpMessage17"),
                         MessageDialogStyle.Affirmative);
@@ -841,7 +830,7 @@ namespace BriteMex
             }
             catch (Exception)
             {
-                await _instance.ShowMessageAsync(this,
+                await _dialogCoordinator.ShowMessageAsync(this,
                     (string) Application.Current.FindResource("MessageError"),
                     (string) Application.Current.FindResource("TmpMessage18"),
                     MessageDialogStyle.Affirmative);
