@@ -21,8 +21,7 @@ namespace BriteMex
 		/// <returns>ImageSource</returns>
 		public static System.Windows.Media.ImageSource ToImageSource(this WindowViewModel vm, System.Drawing.Icon icon)
 		{
-			System.Windows.Media.ImageSource imageSource = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-			return imageSource;
+			return Imaging.CreateBitmapSourceFromHIcon(icon.Handle, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
 		}
 
 		/// <summary>
@@ -152,9 +151,9 @@ namespace BriteMex
 		/// </summary>
 		/// <param name="vm">WindowViewModel</param>
 		/// <param name="path">the targeted file</param>
-		/// <param name="_locker">the processes locking the file</param>
+		/// <param name="lockers">the processes locking the file</param>
 		/// <returns></returns>
-		public static async Task<bool> Unlock(this WindowViewModel vm, string path, List<ProcessLocker> _locker)
+		public static async Task<bool> Unlock(this WindowViewModel vm, string path, List<ProcessLocker> lockers)
 		{
 			// A path that is neither file nor directory returns false before any process is ended.
 			if (!File.Exists(path) && !Directory.Exists(path))
@@ -165,7 +164,7 @@ namespace BriteMex
 			{
 				await System.Threading.Tasks.Task.Run(() =>
 				{
-					foreach (ProcessLocker locker in _locker)
+					foreach (ProcessLocker locker in lockers)
 					{
 						// If the process has already exited, skip this locker
 						if (locker.GetProcess().HasExited)

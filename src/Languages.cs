@@ -30,27 +30,27 @@ namespace BriteMex
             if (cultureName != null)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(cultureName);
 
-            ResourceDictionary conntectionDictionary = new ResourceDictionary();
+            ResourceDictionary languageDictionary = new ResourceDictionary();
             // Any culture other than lt-LT, including other English ones such as en-GB, falls back
             // to en-US.
             switch (Thread.CurrentThread.CurrentCulture.ToString())
             {
                 case "lt-LT":
-                    conntectionDictionary.Source = new Uri("Source/Localizations/Resources.lt-LT.xaml", UriKind.Relative);
+                    languageDictionary.Source = new Uri("Source/Localizations/Resources.lt-LT.xaml", UriKind.Relative);
                     break;
                 case "en-US":
-                    conntectionDictionary.Source = new Uri("Source/Localizations/Resources.en-US.xaml", UriKind.Relative);
+                    languageDictionary.Source = new Uri("Source/Localizations/Resources.en-US.xaml", UriKind.Relative);
                     break;
                 default:
-                    conntectionDictionary.Source = new Uri("Source/Localizations/Resources.en-US.xaml", UriKind.Relative);
+                    languageDictionary.Source = new Uri("Source/Localizations/Resources.en-US.xaml", UriKind.Relative);
                     break;
             }
 
             // The previous call's dictionary is replaced, so only one stays merged on top of the
             // one App.xaml merges, and key lookups use it.
             Application.Current.Resources.MergedDictionaries.Remove(appliedDictionary);
-            Application.Current.Resources.MergedDictionaries.Add(conntectionDictionary);
-            appliedDictionary = conntectionDictionary;
+            Application.Current.Resources.MergedDictionaries.Add(languageDictionary);
+            appliedDictionary = languageDictionary;
         }
     }
 }
