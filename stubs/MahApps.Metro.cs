@@ -41,17 +41,16 @@ namespace MahApps.Metro.Controls.Dialogs
         public static readonly IDialogCoordinator Instance = new DialogCoordinator();
 
         /// <summary>
-        /// Shows a MessageBox on the application's dispatcher, so it may be called from any
-        /// thread. OK answers Affirmative, Cancel or closing the box Negative.
+        /// Shows a MessageBox and returns the answer; like the library's dialogs, it must be called
+        /// on the UI thread. OK answers Affirmative, Cancel or closing the box Negative.
         /// </summary>
         public Task<MessageDialogResult> ShowMessageAsync(object context, string title, string message,
             MessageDialogStyle style = MessageDialogStyle.Affirmative)
         {
             var buttons = style == MessageDialogStyle.Affirmative ? MessageBoxButton.OK : MessageBoxButton.OKCancel;
-            return Application.Current.Dispatcher.InvokeAsync(() =>
-                MessageBox.Show(message, title, buttons) == MessageBoxResult.OK
-                    ? MessageDialogResult.Affirmative
-                    : MessageDialogResult.Negative).Task;
+            return Task.FromResult(MessageBox.Show(message, title, buttons) == MessageBoxResult.OK
+                ? MessageDialogResult.Affirmative
+                : MessageDialogResult.Negative);
         }
     }
 }
